@@ -9,7 +9,6 @@ using Activation.Controller;
 
 using Mars.Common;
 using Mars.Common.Logging;
-using Mars.Common.UI;
 
 
 namespace ActivationLib

@@ -5,7 +5,6 @@ using System.Xml;
 using Activation.Shared;
 using Activation.Controller;
 using Mars.Common.Logging;
-using Mars.Common.UI;
 
 namespace ActivationLib
 {
