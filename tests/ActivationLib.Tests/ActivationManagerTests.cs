@@ -15,6 +15,7 @@ namespace ActivationLib.Tests
     {
         private const string Serial = "1234-5678-9012-3456-7890";
         private const string OfflinePage = "http://localhost/offline";
+        private const string OemPassword = "{6C388455-4841-4A69-9AAD-F62E1FADCF92}"; // the one OemLicenseReader reads with
         private readonly string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
         private Exception failure;
 
@@ -132,7 +133,7 @@ namespace ActivationLib.Tests
             ActivationData data;
             string pcCode;
             var file = Path.Combine(dir, "~olf.conf");
-            Cryptography.EncriptToFile(file, "{6C388455-4841-4A69-9AAD-F62E1FADCF92}", Serial);
+            Cryptography.EncriptToFile(file, OemPassword, Serial);
             var manager = NewManager();
             Assert.Equal(ActivationManager.Status.Activation, manager.CheckStatus("", out data, out pcCode));
             Assert.True(manager.IsOemActivation);
@@ -142,7 +143,7 @@ namespace ActivationLib.Tests
             CheckDialogs();
 
             File.Delete(Path.Combine(dir, "~act7.dat"));
-            Cryptography.EncriptToFile(file, "{6C388455-4841-4A69-9AAD-F62E1FADCF92}", "1234-5678");
+            Cryptography.EncriptToFile(file, OemPassword, "1234-5678");
             string caption = null;
             OnDialog<Form>(f => { caption = f.Text; f.Close(); });
             Assert.Equal(ActivationManager.Status.Demo, NewManager().CheckStatus(out data, out pcCode));
