@@ -38,7 +38,7 @@ namespace ActivationLib
 		    System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(languageName);
 		}
 
-        public ActivationManager.Status CheckStatus(string demoDescription, out ActivationData data, out string pcCode)
+        public Status CheckStatus(string demoDescription, out ActivationData data, out string pcCode)
         {
             var status = CheckStatus(out data, out pcCode);
 
@@ -128,17 +128,15 @@ namespace ActivationLib
 	    
 	    private DialogResult ShowDemoForm(string demoDescription)
 	    {
-	        DialogResult res;
-	        using (var snumform = new DemoForm())
+	        using (var demoForm = new DemoForm())
 	        {
-	            snumform.Text += appName;
-	            snumform.labelText.Text = string.Format(snumform.labelText.Text, appName, demoDescription);
-	            snumform.labelRed.Text = string.Format(snumform.labelRed.Text, appName);
-	            snumform.btnDemo.Enabled = true;
+	            demoForm.Text += appName;
+	            demoForm.labelText.Text = string.Format(demoForm.labelText.Text, appName, demoDescription);
+	            demoForm.labelRed.Text = string.Format(demoForm.labelRed.Text, appName);
+	            demoForm.btnDemo.Enabled = true;
 
-	            res = snumform.ShowDialog();
+	            return demoForm.ShowDialog();
 	        }
-	        return res;
 	    }
 
 	    private string GetPcCode()
@@ -278,13 +276,13 @@ namespace ActivationLib
             if (IsOemActivation)
                 return;
 
-            using (var legal = new ResultForm())
+            using (var result = new ResultForm())
             {
-                legal.Text += appName;
-                legal.labelHead.Text = Strings.Thank;
-                legal.labelMessage.Text = Strings.ActivationSucceeded;
-                legal.labelReason.Text = ("");
-                legal.ShowDialog();
+                result.Text += appName;
+                result.labelHead.Text = Strings.Thank;
+                result.labelMessage.Text = Strings.ActivationSucceeded;
+                result.labelReason.Text = "";
+                result.ShowDialog();
             }
         }
 
