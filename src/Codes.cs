@@ -124,7 +124,7 @@ class Codes
 			if (GetBit(DCCodeSum, (uint)(k-1)) == 0)
 				Yi[16 + k] = SetBitTo0(Yi[16 + k], 0);
 			else
-				Yi[16 + k] = SetBit(Yi[0 + k + 16], 0);
+				Yi[16 + k] = SetBit(Yi[16 + k], 0);
 		
 		// Set the PC code
 		
@@ -177,7 +177,6 @@ class Codes
 				Yi[12 + k] = SetBit(Yi[12 + k], 0);
 		
 		// set the checksums of the checksums
-		ret = "";
 		m1Sum = m2Sum = m3Sum = m4Sum = m5Sum = m6Sum = m7Sum = m8Sum = 0;
 
 		for(k=1;k<=28;k++) if (Yi[k] >= 10) Yi[k] = SetBitTo0(Yi[k], 3);
