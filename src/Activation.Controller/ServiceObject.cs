@@ -14,12 +14,12 @@ namespace Activation.Controller
         public void ReadActivationData(int appCode, out ActivationData data)
         {
             var file = GetDataFile(appCode);
-            data = File.Exists(file) ? Cryptography.DecriptFromFile<ActivationData>(file, Password) : new ActivationData();
+            data = File.Exists(file) ? Cryptography.DecryptFromFile<ActivationData>(file, Password) : new ActivationData();
         }
 
         public void WriteActivationData(int appCode, ActivationData data)
         {
-            Cryptography.EncriptToFile(GetDataFile(appCode), Password, data);
+            Cryptography.EncryptToFile(GetDataFile(appCode), Password, data);
         }
 
         public string GetPcCode()

@@ -15,13 +15,13 @@ namespace ActivationLib
 {
 	internal static class Cryptography
 	{
-		internal static T DecriptFromFile<T>(string fileName, string password)
+		internal static T DecryptFromFile<T>(string fileName, string password)
 		{
-			var bytes = Convert.FromBase64String(DecriptFromFile(fileName, password));
+			var bytes = Convert.FromBase64String(DecryptFromFile(fileName, password));
 			return BytesToObject<T>(bytes);
 		}
 
-		internal static string DecriptFromFile(string fileName, string password)
+		internal static string DecryptFromFile(string fileName, string password)
 		{
 			using (var innerStream = new FileStream(fileName, FileMode.Open))
 			{
@@ -36,13 +36,13 @@ namespace ActivationLib
 			}
 		}
 
-	    internal static void EncriptToFile<T>(string fileName, string password, T data)
+	    internal static void EncryptToFile<T>(string fileName, string password, T data)
 	    {
 	        var inStr = Convert.ToBase64String(ObjectToBytes(data));
-	        EncriptToFile(fileName, password, inStr);
+	        EncryptToFile(fileName, password, inStr);
 	    }
 
-	    internal static void EncriptToFile(string fileName, string password, string data)
+	    internal static void EncryptToFile(string fileName, string password, string data)
 		{
 			using (var innerStream = new FileStream(fileName, FileMode.Create))
 			{
@@ -66,9 +66,9 @@ namespace ActivationLib
 			var rgbSalt = Encoding.UTF8.GetBytes("846C03DF6E24");
             var pdb = new Rfc2898DeriveBytes(password, rgbSalt);
 
-			const int mykeySize = 256;
+			const int keySize = 256;
 			var csp = new RijndaelManaged();
-			csp.Key = pdb.GetBytes(mykeySize / 8);
+			csp.Key = pdb.GetBytes(keySize / 8);
 			csp.IV = pdb.GetBytes(csp.BlockSize / 8);
             csp.Padding = PaddingMode.PKCS7;
 			return csp;
@@ -109,7 +109,7 @@ namespace ActivationLib
 	        }
 	        try
 	        {
-	            SerialNumber = Cryptography.DecriptFromFile(file, Password);
+	            SerialNumber = Cryptography.DecryptFromFile(file, Password);
 	        }
 	        catch (Exception e)
 	        {

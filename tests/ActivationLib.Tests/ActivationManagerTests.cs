@@ -133,7 +133,7 @@ namespace ActivationLib.Tests
             ActivationData data;
             string pcCode;
             var file = Path.Combine(dir, "~olf.conf");
-            Cryptography.EncriptToFile(file, OemPassword, Serial);
+            Cryptography.EncryptToFile(file, OemPassword, Serial);
             var manager = NewManager();
             Assert.Equal(ActivationManager.Status.Activation, manager.CheckStatus("", out data, out pcCode));
             Assert.True(manager.IsOemActivation);
@@ -143,7 +143,7 @@ namespace ActivationLib.Tests
             CheckDialogs();
 
             File.Delete(Path.Combine(dir, "~act7.dat"));
-            Cryptography.EncriptToFile(file, OemPassword, "1234-5678");
+            Cryptography.EncryptToFile(file, OemPassword, "1234-5678");
             string caption = null;
             OnDialog<Form>(f => { caption = f.Text; f.Close(); });
             Assert.Equal(ActivationManager.Status.Demo, NewManager().CheckStatus(out data, out pcCode));
