@@ -157,6 +157,8 @@ namespace ActivationLib.Tests
             ActivationData data;
             Assert.Equal(ActivationManager.Status.Activated, ActivateOffline(NewManager(), "AUTH-2", out data));
             Assert.Equal("AUTH-2", data.sAuthenticationCode);
+            var changed = (char)(data.sActivationCode[0] ^ 1) + data.sActivationCode.Substring(1);
+            Assert.False(Codes.CheckActivationNumber(changed));
             Assert.Equal(ActivationManager.Status.Cancel, ActivateOffline(NewManager(), null, out data));
         }
 
@@ -177,13 +179,6 @@ namespace ActivationLib.Tests
         {
             Assert.Equal("E_LENGHT", Codes.GenerateActivationNumber("ABC", Serial));
             Assert.Equal("E_CODESIMBOLS", Codes.GenerateActivationNumber("ABCDEFGH", "1234-5678-9012-3456-789X"));
-            var code = Codes.GenerateActivationNumber("0A1B2C3D", Serial);
-            for (int p = 24; p > 0; p -= 4)
-                code = code.Insert(p, "-");
-            Assert.True(Codes.CheckActivationNumber(code));
-            var changed = (char)(code[0] ^ 1) + code.Substring(1);
-            Assert.False(Codes.CheckActivationNumber(changed));
-
             Assert.True(SerialNumber.IsValid(Serial));
             Assert.False(SerialNumber.IsValid("1234-5678-9012-3456-789X"));
         }
